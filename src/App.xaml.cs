@@ -39,7 +39,7 @@ namespace NetRadioJukebox
             DispatcherUnhandledException -= Application_DispatcherUnhandledException;
             AppDomain.CurrentDomain.UnhandledException -=  CurrentDomain_UnhandledException;
 
-            AppLog.logger.Info("Application Exit");
+            AppLog.logger?.Info("Application Exit");
         }
 
         private void Application_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
