@@ -21,8 +21,8 @@ namespace NetRadioJukebox
 
         public MainWindow()
         {
-            // WPF creates this window even when App has shut a second copy down, before Context
-            // and the logger exist, so neither is used here.
+            // A second copy is shut down before Context and the logger exist, so neither is used
+            // here.
             InitializeComponent();
         }
 
