@@ -49,7 +49,7 @@ namespace NetRadioJukebox
             recordForm = null;
             if (ok)
             {
-                StartRecord(form.GetRecotdInfo());
+                StartRecord(form.GetRecordInfo());
             }
         }
 

@@ -239,7 +239,7 @@ namespace NetRadioJukebox
             this.DialogResult = true;
         }
 
-        public RecordRequest GetRecotdInfo()
+        public RecordRequest GetRecordInfo()
         {
             RecordRequest req = new RecordRequest();
             // Speaker recording always sends an empty station name, whatever the text box holds.

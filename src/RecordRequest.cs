@@ -19,7 +19,7 @@ namespace NetRadioJukebox
     }
 
     /// <summary>
-    /// What RecordForm.GetRecotdInfo asks to record. duration is in minutes.
+    /// What RecordForm.GetRecordInfo asks to record. duration is in minutes.
     /// </summary>
     public class RecordRequest
     {
