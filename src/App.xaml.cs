@@ -26,7 +26,7 @@ namespace NetRadioJukebox
                         System.Diagnostics.FileVersionInfo.GetVersionInfo(
             Assembly.GetExecutingAssembly().Location);
 
-            AppLog.logger.Info("NetRadioJukebox Version " + fileVersionInfo.ProductVersion.ToString());
+            AppLog.logger.Info("NetRadioJukebox Version " + fileVersionInfo.ProductVersion);
 
             // Attached only after the logger exists, because ReportUnhandledException writes to
             // it.
